@@ -33,8 +33,7 @@ public class BadHeadForGenerator : MonoBehaviour {
         float temp = val > max ? max * 2 - val : val;
         temp = temp < minDistance ? max : temp;
         float newDistance = temp;
-        // This check always casts right, whatever the value of dir.
-        RaycastHit2D playerHit = Physics2D.Raycast(transform.position, Vector2.right, newDistance, mask);
+        RaycastHit2D playerHit = Physics2D.Raycast(transform.position, dir, newDistance, mask);
         GetComponent<BadHeadController>().point = newDistance * dir;
         if (playerHit && playerHit.transform.tag == "Player")
         {

@@ -40,7 +40,7 @@ public class MapGenerator : MonoBehaviour
     {
         var tMap = new DTileMap(mapSizeX * 2 + 1, mapSizeY * 2 + 1);
 
-        int[,] map = new int[mapSizeX * 2 + 1, mapSizeY * 2 + 1];
+        int[,] map = new int[mapSizeX * noneXSize + mapSizeX * wallXSize + wallXSize, mapSizeY * noneYSize + mapSizeY * wallYSize + wallYSize];
 
         for (int y = 0; y < mapSizeY * 2 + 1; y++)
         {

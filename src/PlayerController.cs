@@ -148,12 +148,14 @@ public class PlayerController : PlayerBehaviour
         allowFlyAcceleration = true;
     }
 
+    [Messenger.Handler("OnMove")]
     public void Move(int side)
     {
         lastInput = info.lowLevelInput;
         info.lowLevelInput = side;
     }
 
+    [Messenger.Handler("OnJump")]
     public void Jump()
     {
         // The coroutine is started by its method name, so renaming Jumping breaks this call
