@@ -72,26 +72,14 @@ namespace DG.Tweening
                 });
         }
 
-        // LocalAxisAdd adds endValue to the local euler angles; Fast turns to the absolute euler
-        // angles by the shorter way round on each axis.
+        // LocalAxisAdd adds endValue to the local euler angles; Fast turns to the absolute ones.
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
             Vector3 start = Vector3.zero;
             Vector3 end = endValue;
-            if (mode == RotateMode.LocalAxisAdd)
-            {
-                return new Tweener(target, duration,
-                    () => { start = target.localEulerAngles; end = start + endValue; },
-                    e => target.localEulerAngles = e >= 1 ? end : Lerp(start, end, e));
-            }
             return new Tweener(target, duration,
-                () =>
-                {
-                    start = target.eulerAngles;
-                    end = new Vector3(start.x + Shortest(endValue.x - start.x), start.y + Shortest(endValue.y - start.y),
-                        start.z + Shortest(endValue.z - start.z));
-                },
-                e => target.eulerAngles = e >= 1 ? endValue : Lerp(start, end, e));
+                () => { start = target.localEulerAngles; end = mode == RotateMode.LocalAxisAdd ? start + endValue : endValue - target.eulerAngles + start; },
+                e => target.localEulerAngles = e >= 1 ? end : Lerp(start, end, e));
         }
 
         public static Tweener DOColor(this SpriteRenderer target, Color endValue, float duration)
@@ -111,15 +99,6 @@ namespace DG.Tweening
         private static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {
             return new Vector3(Lerp(a.x, b.x, t), Lerp(a.y, b.y, t), Lerp(a.z, b.z, t));
-        }
-
-        // The angle difference brought into -180..180.
-        private static float Shortest(float delta)
-        {
-            delta %= 360;
-            if (delta > 180) delta -= 360;
-            if (delta < -180) delta += 360;
-            return delta;
         }
     }
 }
