@@ -29,7 +29,7 @@ namespace DG.Tweening
             float start = 0;
             return new Tweener(null, duration,
                 () => start = getter(),
-                e => setter(e >= 1 ? endValue : start * (1 - e) + endValue * e));
+                e => setter(start * (1 - e) + endValue * e));
         }
 
         internal static void Add(Tween tween)

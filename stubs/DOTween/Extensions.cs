@@ -53,7 +53,7 @@ namespace DG.Tweening
             Vector3 start = Vector3.zero;
             return new Tweener(target, duration,
                 () => start = target.localScale,
-                e => target.localScale = e >= 1 ? endValue : Lerp(start, endValue, e));
+                e => target.localScale = Lerp(start, endValue, e));
         }
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
@@ -63,7 +63,7 @@ namespace DG.Tweening
                 () => start = target.position,
                 e =>
                 {
-                    Vector3 v = e >= 1 ? endValue : Lerp(start, endValue, e);
+                    Vector3 v = Lerp(start, endValue, e);
                     if (snapping)
                     {
                         v = new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z));
@@ -79,7 +79,7 @@ namespace DG.Tweening
             Vector3 end = endValue;
             return new Tweener(target, duration,
                 () => { start = target.localEulerAngles; end = mode == RotateMode.LocalAxisAdd ? start + endValue : endValue - target.eulerAngles + start; },
-                e => target.localEulerAngles = e >= 1 ? end : Lerp(start, end, e));
+                e => target.localEulerAngles = Lerp(start, end, e));
         }
 
         public static Tweener DOColor(this SpriteRenderer target, Color endValue, float duration)
@@ -87,7 +87,7 @@ namespace DG.Tweening
             Color start = endValue;
             return new Tweener(target, duration,
                 () => start = target.color,
-                e => target.color = e >= 1 ? endValue : new Color(Lerp(start.r, endValue.r, e), Lerp(start.g, endValue.g, e),
+                e => target.color = new Color(Lerp(start.r, endValue.r, e), Lerp(start.g, endValue.g, e),
                     Lerp(start.b, endValue.b, e), Lerp(start.a, endValue.a, e)));
         }
 

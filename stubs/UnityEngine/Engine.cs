@@ -59,7 +59,7 @@ namespace UnityEngine
             phase = 4;
             CallAll("Update");
             phase = 5;
-            Resume(c => (c.wait == null || !(c.wait is YieldInstruction) || c.wait is WaitForSeconds) && c.stamp < Time.frameCount * 10 && Time.time >= c.resumeAt);
+            Resume(c => !(c.wait is WaitForFixedUpdate || c.wait is WaitForEndOfFrame) && c.stamp < Time.frameCount * 10 && Time.time >= c.resumeAt);
             phase = 6;
             DG.Tweening.DOTween.Step(Time.deltaTime, length);
             phase = 7;
@@ -246,13 +246,8 @@ namespace UnityEngine
             if (go == null)
             {
                 var component = (Component)obj;
-                var b = component as MonoBehaviour;
-                if (b != null)
-                {
-                    Disable(b);
-                    if (b.awoken)
-                        Call(b, "OnDestroy");
-                }
+                if (component is MonoBehaviour)
+                    End((MonoBehaviour)component);
                 component.destroyed = true;
                 component.gameObject.components.Remove(component);
                 return;
@@ -262,16 +257,19 @@ namespace UnityEngine
             foreach (var o in Tree(go).ToList())
             {
                 foreach (var b in o.components.OfType<MonoBehaviour>().ToList())
-                {
-                    Disable(b);
-                    if (b.awoken)
-                        Call(b, "OnDestroy");
-                }
+                    End(b);
                 o.destroyed = true;
                 foreach (var c in o.components)
                     c.destroyed = true;
                 objects.Remove(o);
             }
+        }
+
+        static void End(MonoBehaviour b)
+        {
+            Disable(b);
+            if (b.awoken)
+                Call(b, "OnDestroy");
         }
 
         internal static void UnloadScene()

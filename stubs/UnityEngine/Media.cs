@@ -30,9 +30,8 @@ namespace UnityEngine
         public Vector2 mainTextureScale = Vector2.one;
     }
 
-    public class Renderer : Component
+    public class Renderer : Behaviour
     {
-        public bool enabled = true;
         public Material sharedMaterial = new Material();
     }
 
