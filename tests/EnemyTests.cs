@@ -3,13 +3,6 @@ using Xunit;
 
 public class EnemyTests
 {
-    static GameObject Box(float x, float y = 0, int layer = 9, string tag = "Player")
-    {
-        var go = new GameObject(tag, typeof(BoxCollider2D)) { layer = layer, tag = tag };
-        go.transform.position = new Vector3(x, y, 0);
-        return go;
-    }
-
     static void Touch(GameObject go, GameObject other) => go.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = other });
 
     static AudioSource Sound() => new GameObject("Sound").AddComponent<AudioSource>();
@@ -34,7 +27,7 @@ public class EnemyTests
         Assert.Equal(Direction.Left, head.info.direction);
         Assert.Equal(-1, t.GetChild(0).localScale.x);
 
-        var hero = Box(1.5f);
+        var hero = Host.Box(1.5f);
         Engine.Run(0.5f);
         Assert.InRange(t.position.x, 2f, 3.5f);
         Assert.Equal(Color.red, r.color);
@@ -57,9 +50,9 @@ public class EnemyTests
     {
         Host.Fresh();
         Physics2D.gravity = Vector2.zero;
-        var hero = Box(20);
-        Box(-30, -1, 0, "Wall");
-        Box(30, -1, 0, "Wall");
+        var hero = Host.Box(20);
+        Host.Box(-30, -1, 0, "Wall");
+        Host.Box(30, -1, 0, "Wall");
         var slider = Host.Make<BadSliderController>("Slider", ("target", (LayerMask)(1 << 9)), ("runAcceleration", 20f), ("dump", 0.5f));
         var body = slider.gameObject.AddComponent<Rigidbody2D>();
         Engine.Run(1);
@@ -77,10 +70,10 @@ public class EnemyTests
     public void DestroyerDropsASliderSeeingTheHeroAtStart()
     {
         Host.Fresh();
-        Box(5);
-        Box(9, 0, 8, "Wall");
-        var seeing = Box(0, 0, 0, "Enemy");
-        var behind = Box(12, 0, 0, "Enemy");
+        Host.Box(5);
+        Host.Box(9, 0, 8, "Wall");
+        var seeing = Host.Box(0, 0, 0, "Enemy");
+        var behind = Host.Box(12, 0, 0, "Enemy");
         foreach (var go in new[] { seeing, behind })
         {
             go.AddComponent<Rigidbody2D>();
@@ -96,7 +89,7 @@ public class EnemyTests
     {
         Host.Fresh();
         Host.Manager();
-        var hero = Box(9);
+        var hero = Host.Box(9);
         var saw = new GameObject("Saw", typeof(SpriteRenderer), typeof(AudioSource));
         saw.AddComponent<Saw>().sawCollided = new Sprite();
         var sound = Host.Set(saw.AddComponent<SawAudio>(), ("saw", saw.GetComponent<AudioSource>())).saw;
@@ -132,7 +125,7 @@ public class EnemyTests
         foreach (var y in new[] { 0, -2, -5 })
             Host.Child(rope, "Node", typeof(RopeController)).transform.localPosition = new Vector3(0, y, 0);
         var node = rope.transform.GetChild(1).GetComponent<Rigidbody2D>();
-        var hero = Box(9);
+        var hero = Host.Box(9);
         hero.AddComponent<Rigidbody2D>().velocity = new Vector2(3, 5);
         node.velocity = new Vector2(0, -1);
         node.gameObject.SendMessage("OnTriggerEnter2D", hero.GetComponent<BoxCollider2D>());

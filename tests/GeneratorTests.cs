@@ -108,13 +108,6 @@ public class GeneratorTests
         Assert.Equal(new[] { e, c, c, c, c, e, e }, new[] { (-1, 0), (0, 0), (1, 0), (-1, 1), (0, 1), (1, 1), (5, 0) }.Select(p => child.GetTileData(p.Item1, p.Item2)));
     }
 
-    static GameObject Box(float x, int layer, string tag = "Untagged")
-    {
-        var go = new GameObject(tag, typeof(BoxCollider2D)) { layer = layer, tag = tag };
-        go.transform.position = new Vector3(x, 0, 0);
-        return go;
-    }
-
     static BadHeadForGenerator Head(float pointX)
     {
         var g = new GameObject("BadHead", typeof(BadHeadForGenerator)).GetComponent<BadHeadForGenerator>();
@@ -129,11 +122,11 @@ public class GeneratorTests
     public void BadHeadForGeneratorNeedsRoomAndNoHeroInItsPath()
     {
         Host.Fresh();
-        Box(5, 8);
+        Host.Box(5, 0, 8, "Untagged");
         Assert.False(Head(1).gameObject.activeSelf);
         Assert.False(Head(-1).gameObject.activeSelf);
-        Box(-20, 8);
-        var hero = Box(5, 9, "Player");
+        Host.Box(-20, 0, 8, "Untagged");
+        var hero = Host.Box(5);
         var kept = Head(-1);
         Assert.True(kept.gameObject.activeSelf && !kept.enabled);
         Assert.InRange(kept.GetComponent<BadHeadController>().point.x, -18.5f, -6f);

@@ -77,7 +77,7 @@ public class LevelTests
         Messenger.Invoke("OnGameEnded");
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(2, GameManager.GetCurrentLevel());
-        var saved = SaveHelper.Load<Data>("Data.bin", null);
+        var saved = Host.Saved();
         Assert.Equal(new[] { 1, 2 }, saved.Levels.ConvertAll(l => l.Id));
         Assert.Equal(2, saved.СurrentLevelId);
         Engine.Run(0.4f);

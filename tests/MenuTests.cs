@@ -8,8 +8,6 @@ public class MenuTests
 {
     class Runner : MonoBehaviour { }
 
-    static Data Saved() => SaveHelper.Load<Data>("Data.bin", new Data());
-
     static AudioSource Music()
     {
         var source = new GameObject("Source").AddComponent<AudioSource>();
@@ -49,11 +47,11 @@ public class MenuTests
 
         pause.OnMusicChanged(1);
         Assert.True(music.isPlaying);
-        Assert.True(Saved().Music);
+        Assert.True(Host.Saved().Music);
         pause.OnMusicChanged(0);
         pause.OnSoundChanged(0);
         Assert.False(music.isPlaying);
-        Assert.False(Saved().Music || Saved().Sound);
+        Assert.False(Host.Saved().Music || Host.Saved().Sound);
 
         pause.OnResume();
         Assert.Equal(1, Time.timeScale);
@@ -111,10 +109,10 @@ public class MenuTests
 
         settings.blood.value = 0.5f;
         Assert.Equal("Off", label.text.text);
-        Assert.False(Saved().Blood);
+        Assert.False(Host.Saved().Blood);
         settings.blood.value = 0.6f;
         Assert.Equal("On", label.text.text);
-        Assert.True(Saved().Blood);
+        Assert.True(Host.Saved().Blood);
         settings.OnBack();
         Assert.Equal(1, Time.timeScale);
     }

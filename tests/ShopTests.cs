@@ -27,7 +27,6 @@ public class ShopTests
         return loto;
     }
 
-    static Data Saved() => SaveHelper.Load<Data>("Data.bin", new Data());
 
     [Fact]
     public void TouchingTheChestPausesAndAWinningSpinUnlocksASavedSkinAndOpensTheChest()
@@ -46,7 +45,7 @@ public class ShopTests
         Engine.Run(11, 0.1f);
 
         var skin = Assert.Single(GameManager.Data.Skins);
-        Assert.Equal(skin.Id, Assert.Single(Saved().Skins).Id);
+        Assert.Equal(skin.Id, Assert.Single(Host.Saved().Skins).Id);
         var view = GameManager.FindSkinViewDataById(skin.Id);
         Assert.Equal(view.name, loto.text.text);
         Assert.Same(view.Sprite, loto.preview.sprite);
@@ -160,7 +159,7 @@ public class ShopTests
         Engine.Run(0.6f);
         Assert.Equal("5", coins.text);
         Assert.False(shop.Buy.activeSelf || shop.PricePanel.activeSelf || shop.Select.activeSelf);
-        var saved = Saved();
+        var saved = Host.Saved();
         Assert.Equal(1, Assert.Single(saved.Skins).Id);
         Assert.Equal(1, saved.CurrentSkinId);
         Assert.Equal(5, saved.Coins);
