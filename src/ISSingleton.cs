@@ -29,4 +29,14 @@ public class ISSingleton<T> : MonoBehaviour where T : MonoBehaviour
             return _instance;
         }
     }
+
+    // A manager placed in a scene is the shared one from its start, when there is none yet.
+    void Awake()
+    {
+        if (_instance == null)
+        {
+            _instance = (T)(MonoBehaviour)this;
+            DontDestroyOnLoad(gameObject);
+        }
+    }
 }

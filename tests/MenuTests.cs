@@ -65,6 +65,28 @@ public class MenuTests
     }
 
     [Fact]
+    public void MusicTurnedOnInALevelsPausePlaysTheMenusMusicWhenTheGameStartedWithItOff()
+    {
+        Host.Fresh();
+        SaveHelper.Save("Data.bin", new Data { Music = false });
+        Host.Manager();
+        var music = Host.Make<Music>("Music");
+        var source = music.gameObject.AddComponent<AudioSource>();
+        Host.Set(music, ("music", source));
+        Host.Make<MenuHelper>("MenuHelper");
+        Engine.Frame();
+        Assert.False(source.isPlaying);
+
+        SceneManager.LoadScene("Level1");
+        Host.Level();
+        Pause();
+        Messenger.Invoke("OnPaused");
+        PauseDialog.Instance.OnMusicChanged(1);
+        Assert.True(source.isPlaying);
+        Assert.True(Host.Saved().Music);
+    }
+
+    [Fact]
     public void PauseMenuHidesAtOnceAndLoadsLevelsOrMenuFromTheGenerator()
     {
         Host.Fresh();
