@@ -10,8 +10,9 @@ public class MenuTests
 
     static AudioSource Music()
     {
-        var source = new GameObject("Source").AddComponent<AudioSource>();
-        Host.Make<Music>("Music", ("music", source));
+        var music = Host.Make<Music>("Music");
+        var source = music.gameObject.AddComponent<AudioSource>();
+        Host.Set(music, ("music", source));
         return source;
     }
 
@@ -70,9 +71,7 @@ public class MenuTests
         Host.Fresh();
         SaveHelper.Save("Data.bin", new Data { Music = false });
         Host.Manager();
-        var music = Host.Make<Music>("Music");
-        var source = music.gameObject.AddComponent<AudioSource>();
-        Host.Set(music, ("music", source));
+        var source = Music();
         Host.Make<MenuHelper>("MenuHelper");
         Engine.Frame();
         Assert.False(source.isPlaying);
