@@ -23,8 +23,8 @@ public class DialogSingleton<T> : MonoBehaviour where T  : MonoBehaviour
     {
         get
         {
-            // Once any instance's OnDestroy sets the quit flag, the getter stops searching and
-            // creating and returns only the cached reference.
+            // Once the application quits, the getter stops searching and creating and returns only
+            // the cached reference.
             if (_applicationIsQuitting)
             {
                 Debug.LogWarning("[Singleton] Instance '" + typeof(T) +
@@ -113,9 +113,8 @@ public class DialogSingleton<T> : MonoBehaviour where T  : MonoBehaviour
     /// <summary>
     /// 当Unity程序结束时调用
     /// </summary>
-    public void OnDestroy()
+    public void OnApplicationQuit()
     {
-        // Any destruction of this object sets the flag, including quitting the application.
         _applicationIsQuitting = true;
     }
     

@@ -76,11 +76,11 @@ public class Generator : MonoBehaviour {
         // = 3 and y = 3 it is at index 3 * 2 = 6.
         TileData anchor = new TileData(pattern.tileIdsBefore[pattern.x * (pattern.y - 1)]);
 
-        // The bounds are widened by twice the negative minimum grid coordinate. For example,
-        // MinGridY = -2 and GridHeight = 10 gives i from 0 to 5.
-        for (int i = 0; i < map.GridHeight + map.MinGridY*2; i++)
+        // Every grid cell is scanned. For example, MinGridY = -2 and GridHeight = 10 gives i from
+        // -2 to 7.
+        for (int i = map.MinGridY; i < map.MinGridY + map.GridHeight; i++)
         {
-            for (int j = 0; j < map.GridWidth + map.MinGridX*2; j++)
+            for (int j = map.MinGridX; j < map.MinGridX + map.GridWidth; j++)
             {
                 var point = new TileData(map.GetTileData(j, i));
 
@@ -139,7 +139,7 @@ public class Generator : MonoBehaviour {
 
     /// <summary>
     /// Matches the whole "before" grid with its bottom-left at (x, y); the match fails if any cell
-    /// runs past GridWidth or GridHeight.
+    /// runs past the grid's right or top edge.
     /// </summary>
     private bool CheckPattern(int x, int y, Tilemap map, Pattern pattern)
     {
@@ -147,7 +147,7 @@ public class Generator : MonoBehaviour {
         {
             for (int j = 0; j < pattern.x; j++)
             {
-                if (x + j >= map.GridWidth || y + i >= map.GridHeight)
+                if (x + j >= map.MinGridX + map.GridWidth || y + i >= map.MinGridY + map.GridHeight)
                 {
                     return false;
                 }

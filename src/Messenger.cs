@@ -25,11 +25,12 @@ public class Messenger
             {
                 var h = eventHandlers[i];
 
-                var target = (MonoBehaviour)h.handle;
+                var target = h.handle as MonoBehaviour;
 
-                if (target != null && !target.Equals(null))
+                // Handlers that are not MonoBehaviours (closures, static methods) always run.
+                if (!(h.handle is MonoBehaviour) || target != null && !target.Equals(null))
                 {
-                    if (target.gameObject.activeSelf || h.playThenDisabled)
+                    if (target == null || target.gameObject.activeSelf || h.playThenDisabled)
                     {
                         var m = h.method;
 
@@ -38,8 +39,8 @@ public class Messenger
 
                         if (args.Length != p.Length)
                         {
-                            Debug.LogError("Type mismatch! Event: " + eventName + " Handler: " + h.handle + " GameObject Listener: " + target.name);
-                            break;
+                            Debug.LogError("Type mismatch! Event: " + eventName + " Handler: " + h.handle + " GameObject Listener: " + target?.name);
+                            continue;
                         }
 
                         m.Invoke(h.handle, args);

@@ -33,6 +33,7 @@ public class PlayerController : PlayerBehaviour
     private bool allowFlyAcceleration = true;
 
     private readonly WaitForSeconds downDelay = new WaitForSeconds(0.075f);
+    private Coroutine downDelayRoutine;
 
     void Start()
     {
@@ -211,11 +212,15 @@ public class PlayerController : PlayerBehaviour
         if (!down)
         {
             // After leaving the ground, info.down stays true for 0.075 s, so a jump pressed just
-            // off an edge still counts as a ground jump.
-            StartCoroutine(DownDelay());
+            // off an edge still counts as a ground jump. Touching ground again cancels it.
+            downDelayRoutine = StartCoroutine(DownDelay());
         }
         else
         {
+            if (downDelayRoutine != null)
+            {
+                StopCoroutine(downDelayRoutine);
+            }
             info.down = true;
         }
         if (down)

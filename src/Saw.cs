@@ -15,10 +15,9 @@ public class Saw : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         Vector3 rotation = transform.localEulerAngles;
-        // Spins clockwise at speed degrees per second. It reads local angles but writes world
-        // angles.
+        // Spins clockwise at speed degrees per second, relative to its parent.
         rotation.z -= speed * Time.deltaTime;
-        transform.eulerAngles = rotation;
+        transform.localEulerAngles = rotation;
     }
     void OnCollisionEnter2D(Collision2D coll)
     {

@@ -75,13 +75,15 @@ public class GeneratorTests
         return map;
     }
 
-    static uint[] Do(uint[] row, params (uint[] before, uint[] after, float chance, string mask, float radius)[] rules)
+    static uint[] Do(int from, uint[] row, params (uint[] before, uint[] after, float chance, string mask, float radius)[] rules)
     {
-        var map = Row(row);
+        var map = Row();
+        for (int x = 0; x < row.Length; x++)
+            map.SetTileData(from + x, 0, row[x]);
         Host.Make<Generator>("Generator", ("tilemap", map), ("patterns", rules.Select(r => new Generator.PatternInfo { propability = r.chance,
             pattern = Host.Set(ScriptableObject.CreateInstance<Pattern>(), ("x", r.before.Length), ("y", 1), ("tileIdsBefore", r.before),
                 ("tileIdsAfter", r.after), ("maskID", r.mask), ("radius", r.radius)) }).ToArray())).Do();
-        return row.Select((_, x) => map.GetTileData(x, 0)).ToArray();
+        return row.Select((_, x) => map.GetTileData(from + x, 0)).ToArray();
     }
 
     [Fact]
@@ -89,9 +91,11 @@ public class GeneratorTests
     {
         Host.Fresh();
         uint a = T(1, 1), b = T(2, 2), any = uint.MaxValue, plain = T(0, 7);
-        Assert.Equal(new[] { b, b, b, plain, b, a }, Do(new[] { a, a, a, plain, a, a }, (new[] { a, any }, new[] { b, any }, 1, "", 0)));
-        Assert.Equal(new[] { b, a, a, a, b, a, a, a, b, a }, Do(Enumerable.Repeat(a, 10).ToArray(),
+        Assert.Equal(new[] { b, b, b, plain, b, a }, Do(0, new[] { a, a, a, plain, a, a }, (new[] { a, any }, new[] { b, any }, 1, "", 0)));
+        Assert.Equal(new[] { b, a, a, a, b, a, a, a, b, a }, Do(0, Enumerable.Repeat(a, 10).ToArray(),
             (new[] { a }, new[] { T(4, 4) }, 0, "", 0), (new[] { a }, new[] { b }, 1, "m", 3), (new[] { a }, new[] { T(3, 3) }, 1, "m", 3)));
+        foreach (var from in new[] { -2, 1 })
+            Assert.Equal(new[] { b, b, b }, Do(from, new[] { a, a, a }, (new[] { a }, new[] { b }, 1, "", 0)));
     }
 
     [Fact]

@@ -111,6 +111,8 @@ public class MenuTests
     {
         Host.Fresh();
         Host.Manager();
+        Host.Make<SettingsDialog>("Settings");
+        SceneManager.LoadScene("Menu");
         new GameObject("Canvas").AddComponent<Canvas>();
         var go = new GameObject("Settings", typeof(RectTransform));
         go.SetActive(false);

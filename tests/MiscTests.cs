@@ -56,6 +56,10 @@ public class MiscTests
         Messenger.Invoke("Misc.Ping");
         Messenger.Unregister("Misc.Ping", a.OnAlways);
         Messenger.Invoke("Misc.Ping");
+        int pings = 0;
+        Messenger.Register("Misc.Pong", () => pings++);
+        Messenger.Invoke("Misc.Pong");
+        Assert.Equal(1, pings);
         Assert.Equal(105, a.hits);
         a.gameObject.SetActive(false);
         Messenger.Invoke("Misc.Value", 1);

@@ -25,6 +25,10 @@ public class MoveTests
         var slowing = body.velocity.x;
         Assert.True(slowing < 4);
 
+        player.OnDown(false);
+        player.OnDown(true);
+        Engine.Run(0.1f);
+
         Engine.PressKey(KeyCode.Space);
         Engine.Run(0.1f);
         Assert.Equal(PlayerState.Jumping, player.info.state);

@@ -291,6 +291,11 @@ namespace UnityEngine
             return coroutine;
         }
 
+        internal static void StopCoroutine(Coroutine c)
+        {
+            coroutines.Remove(c);
+        }
+
         static void Step(Coroutine c)
         {
             if (!c.routine.MoveNext())

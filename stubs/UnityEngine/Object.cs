@@ -271,6 +271,11 @@ namespace UnityEngine
             var method = Engine.Method(GetType(), methodName);
             return StartCoroutine((System.Collections.IEnumerator)method.Invoke(this, null));
         }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            Engine.StopCoroutine(routine);
+        }
     }
 
     public class Transform : Component
