@@ -30,7 +30,7 @@ public class GameManager : ISSingleton<GameManager>
     {
         get
         {
-            return ISSingleton<GameManager>.Instance._skins.Length - ISSingleton<GameManager>.Instance.data.Skins.Count;
+            return Instance._skins.Length - Instance.data.Skins.Count;
         }
     }
 
@@ -38,7 +38,7 @@ public class GameManager : ISSingleton<GameManager>
     {
         get
         {
-            return ISSingleton<GameManager>.Instance.data;
+            return Instance.data;
         }
     }
 
@@ -46,17 +46,17 @@ public class GameManager : ISSingleton<GameManager>
     {
         int result = -1;
 
-        for (int i = 0; i < ISSingleton<GameManager>.Instance._levels.Length; i++)
+        for (int i = 0; i < Instance._levels.Length; i++)
         {
-            if (ISSingleton<GameManager>.Instance._levels[i].Id != GetCurrentLevel())
+            if (Instance._levels[i].Id != GetCurrentLevel())
                 continue;
 
-            if (i + 1 >= ISSingleton<GameManager>.Instance._levels.Length)
+            if (i + 1 >= Instance._levels.Length)
             {
                 return result;
             }
 
-            result = ISSingleton<GameManager>.Instance._levels[i + 1].Id;
+            result = Instance._levels[i + 1].Id;
             
         }
 
@@ -67,17 +67,17 @@ public class GameManager : ISSingleton<GameManager>
     {
 		int levelId = 0;
 
-        for (int i = 0; i < ISSingleton<GameManager>.Instance._levels.Length; i++)
+        for (int i = 0; i < Instance._levels.Length; i++)
         {
-			if (ISSingleton<GameManager>.Instance._levels[i].Id != GetCurrentLevel())
+			if (Instance._levels[i].Id != GetCurrentLevel())
 				continue;
 
-			if (i + 1 >= ISSingleton<GameManager>.Instance._levels.Length)
+			if (i + 1 >= Instance._levels.Length)
 			{
 			    return;
 			}
 
-			levelId = ISSingleton<GameManager>.Instance._levels[i + 1].Id;
+			levelId = Instance._levels[i + 1].Id;
         }
 
         OpenLevel(levelId);
@@ -90,18 +90,18 @@ public class GameManager : ISSingleton<GameManager>
         if (chest)
             return;
 
-        ISSingleton<GameManager>.Instance.data.Chests.Add(id);
+        Instance.data.Chests.Add(id);
     }
 
     public static bool OpenSkin(int skinId)
     {
         var skinView = FindSkinViewDataById(skinId);
 
-        if (ISSingleton<GameManager>.Instance.data.Coins < skinView.Price)
+        if (Instance.data.Coins < skinView.Price)
             return false;
 
-        ISSingleton<GameManager>.Instance.data.Coins -= skinView.Price;
-        ISSingleton<GameManager>.Instance.data.Skins.Add(new SkinData { Id = skinId });
+        Instance.data.Coins -= skinView.Price;
+        Instance.data.Skins.Add(new SkinData { Id = skinId });
 
         return true;
     }
@@ -117,14 +117,14 @@ public class GameManager : ISSingleton<GameManager>
 
         level = new LevelData() { Id = levelId, Diamonds = 0 };
 
-        ISSingleton<GameManager>.Instance.data.Levels.Add(level);
+        Instance.data.Levels.Add(level);
 
         print("Уровень открыт!");
     }
 
     public static void UpdateLevel(int levelId, int diamonds)
     {
-        var level = ISSingleton<GameManager>.Instance.data.FindLevelDataById(levelId);
+        var level = Instance.data.FindLevelDataById(levelId);
     
         if (level.Diamonds < diamonds)
         {
@@ -136,11 +136,11 @@ public class GameManager : ISSingleton<GameManager>
     {
         var skins = new List<SkinViewData>();
 
-        foreach (var skinView in ISSingleton<GameManager>.Instance._skins)
+        foreach (var skinView in Instance._skins)
         {
             bool noUnique = false;
 
-            foreach (var skinData in ISSingleton<GameManager>.Instance.data.Skins)
+            foreach (var skinData in Instance.data.Skins)
             {
                 if (skinView.Id != skinData.Id)
                     continue;
@@ -155,31 +155,31 @@ public class GameManager : ISSingleton<GameManager>
 
         var rndSkin = skins[UnityEngine.Random.Range(0, skins.Count)];
 
-        ISSingleton<GameManager>.Instance.data.Skins.Add(new SkinData { Id = rndSkin.Id });
+        Instance.data.Skins.Add(new SkinData { Id = rndSkin.Id });
 
         return rndSkin;
     }
 
     public static SkinData FindSkinDataById(int skinId)
     {
-        return ISSingleton<GameManager>.Instance.data.FindSkinDataById(skinId);
+        return Instance.data.FindSkinDataById(skinId);
     }
 
     public static LevelData FindLevelDataById(int levelId)
     {
-        return ISSingleton<GameManager>.Instance.data.FindLevelDataById(levelId);
+        return Instance.data.FindLevelDataById(levelId);
     }
 
     public static bool FindChestDataById(int id)
     {
-        return ISSingleton<GameManager>.Instance.data.FindChestDataById(id);
+        return Instance.data.FindChestDataById(id);
     }
 
     public static SkinViewData FindSkinViewDataById(int skinId)
     {
         SkinViewData result = null;
 
-        foreach (var skin in ISSingleton<GameManager>.Instance._skins)
+        foreach (var skin in Instance._skins)
         {
             if (skin.Id != skinId)
                 continue;
@@ -193,7 +193,7 @@ public class GameManager : ISSingleton<GameManager>
 
     public static LevelViewData FindLevelViewDataById(int levelId)
     {
-        foreach (LevelViewData levelView in ISSingleton<GameManager>.Instance._levels)
+        foreach (LevelViewData levelView in Instance._levels)
         {
             if (levelView.Id != levelId)
                 continue;
@@ -206,37 +206,37 @@ public class GameManager : ISSingleton<GameManager>
 	
 	public static int GetCoins()
 	{
-		return ISSingleton<GameManager>.Instance.data.Coins;
+		return Instance.data.Coins;
 	}
 	
 	public static LevelViewData[] GetLevels()
 	{
-		return ISSingleton<GameManager>.Instance._levels;
+		return Instance._levels;
 	}
 	
 	public static SkinViewData[] GetSkins()
 	{
-		return ISSingleton<GameManager>.Instance._skins;
+		return Instance._skins;
 	}
 
     public static int GetCurrentLevel()
     {
-        return ISSingleton<GameManager>.Instance.data.СurrentLevelId;
+        return Instance.data.СurrentLevelId;
     }
 
     public static void SetCurrentSkin(int skinId)
     {
-        ISSingleton<GameManager>.Instance.data.CurrentSkinId = skinId;
+        Instance.data.CurrentSkinId = skinId;
     }
 
     public static int GetCurrentSkin()
     {
-        return ISSingleton<GameManager>.Instance.data.CurrentSkinId;
+        return Instance.data.CurrentSkinId;
     }
 
     public static void SetCurrentLevel(int levelId)
     {
-        ISSingleton<GameManager>.Instance.data.СurrentLevelId = levelId;
+        Instance.data.СurrentLevelId = levelId;
     }
 
     void Awake()
@@ -260,69 +260,69 @@ public class GameManager : ISSingleton<GameManager>
 
     public static void Save()
     {
-        SaveHelper.Save(SaveFileName, ISSingleton<GameManager>.Instance.data);
+        SaveHelper.Save(SaveFileName, Instance.data);
     }
 
     public static void AddCoins(int i)
     {
-        ISSingleton<GameManager>.Instance.data.Coins += i;
+        Instance.data.Coins += i;
     }
 
     public static bool GetMusic()
     {
-        return ISSingleton<GameManager>.Instance.data.Music;
+        return Instance.data.Music;
     }
 
     public static void SetMusic(bool music)
     {
-        ISSingleton<GameManager>.Instance.data.Music = music;
+        Instance.data.Music = music;
     }
 
     public static bool GetSound()
     {
-        return ISSingleton<GameManager>.Instance.data.Sound;
+        return Instance.data.Sound;
     }
 
     public static void SetSound(bool sound)
     {
-        ISSingleton<GameManager>.Instance.data.Sound = sound;
+        Instance.data.Sound = sound;
     }
 
     public static bool GetBlood()
     {
-        return ISSingleton<GameManager>.Instance.data.Blood;
+        return Instance.data.Blood;
     }
 
     public static void SetBlood(bool blood)
     {
-        ISSingleton<GameManager>.Instance.data.Blood = blood;
+        Instance.data.Blood = blood;
     }
 
     public static int GetDieCount()
     {
-        return ISSingleton<GameManager>.Instance.dieCount;
+        return Instance.dieCount;
     }
 
     public static void SetDieCount(int value)
     {
-        ISSingleton<GameManager>.Instance.dieCount = value;
+        Instance.dieCount = value;
     }
 
     public static int GetCoinCount()
     {
-        return ISSingleton<GameManager>.Instance.coinCount;
+        return Instance.coinCount;
     }
 
     public static void SetCoinCount(int value)
     {
-        ISSingleton<GameManager>.Instance.coinCount = value;
+        Instance.coinCount = value;
     }
 
     void OnApplicationQuit()
     {
         var timeSpan = DateTime.Now - start;
 
-        ISSingleton<FlurryAnalytics>.Instance.LogEvent("Statistic", new Dictionary<string, string> { { "TimeSpan", timeSpan.Hours + ":" + timeSpan.Minutes + ":" + timeSpan.Seconds } });
+        FlurryAnalytics.Instance.LogEvent("Statistic", new Dictionary<string, string> { { "TimeSpan", timeSpan.Hours + ":" + timeSpan.Minutes + ":" + timeSpan.Seconds } });
     }
 
     void OnApplicationPause(bool pauseStatus)
@@ -331,7 +331,7 @@ public class GameManager : ISSingleton<GameManager>
         {
             var timeSpan = DateTime.Now - start;
 
-            ISSingleton<FlurryAnalytics>.Instance.LogEvent("Statistic", new Dictionary<string, string> { { "TimeSpan", timeSpan.Hours + ":" + timeSpan.Minutes + ":" + timeSpan.Seconds } });
+            FlurryAnalytics.Instance.LogEvent("Statistic", new Dictionary<string, string> { { "TimeSpan", timeSpan.Hours + ":" + timeSpan.Minutes + ":" + timeSpan.Seconds } });
 
             return;
         }

@@ -133,7 +133,7 @@ public class LevelHelper : MonoBehaviour
     {
         Time.timeScale = 0;
         
-        ISSingleton<FlurryAnalytics>.Instance.LogEvent("Statistic", new Dictionary<string, string> { { "Completed", "LevelID: " + GameManager.GetCurrentLevel() } });
+        FlurryAnalytics.Instance.LogEvent("Statistic", new Dictionary<string, string> { { "Completed", "LevelID: " + GameManager.GetCurrentLevel() } });
 
         if (!generator)
         {

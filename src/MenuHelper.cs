@@ -16,9 +16,9 @@ public class MenuHelper : MonoBehaviour
     {
         if (!Application.isEditor)
         {
-            if (!ISSingleton<FlurryAnalytics>.Instance.IsSessionActive())
+            if (!FlurryAnalytics.Instance.IsSessionActive())
             {
-                ISSingleton<FlurryAnalytics>.Instance.Init();
+                FlurryAnalytics.Instance.Init();
             }
 
         }
@@ -26,6 +26,6 @@ public class MenuHelper : MonoBehaviour
         if (!GameManager.GetMusic())
             return;
 
-        ISSingleton<Music>.Instance.Play();
+        Music.Instance.Play();
     }
 }

@@ -81,7 +81,7 @@ public class PauseDialog : DialogSingleton<PauseDialog>
 		}
 		else
 		{
-			ISSingleton<FlurryAnalytics>.Instance.LogEvent("Generator", new Dictionary<string, string>
+			FlurryAnalytics.Instance.LogEvent("Generator", new Dictionary<string, string>
 			{
 				{ "State", "Menu" }
 			});
