@@ -54,7 +54,7 @@ public class DialogSingleton<T> : MonoBehaviour where T  : MonoBehaviour
 
                         // The path is typeof(T).ToString(), so the prefab must sit in a Resources
                         // folder under exactly that name, namespace included.
-                        go = (GameObject) Resources.Load(typeof(T).ToString(), typeof(GameObject))as GameObject;
+                        go = Resources.Load(typeof(T).ToString(), typeof(GameObject)) as GameObject;
                         if (go != null)
                         {
                             singleton = Instantiate(go);

@@ -12,7 +12,7 @@ public static class ExtendedRandom
     public static float NextGaussian(float mean, float sigma)
     {
         // Random.value may return 0, and log(0) is infinite, so the first value is kept above 0.
-        double u1 = Math.Max((double)UnityEngine.Random.value, 1e-7);
+        double u1 = Math.Max(UnityEngine.Random.value, 1e-7);
         double u2 = UnityEngine.Random.value;
 
         double standard = Math.Sqrt(-2.0 * Math.Log(u1)) * Math.Cos(2.0 * Math.PI * u2);

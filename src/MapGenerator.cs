@@ -159,14 +159,14 @@ public class MapGenerator : MonoBehaviour
 
         foreach (var subCell in subCells)
         {
-            if ((object)subCell != (object)last)
+            if (subCell != last)
             {
                 subCell.parent = cur;
                 Recurse(subCell, cur);
             }
         }
 
-        if (subCells.Length == 1 && (object)subCells[0] == (object)last)
+        if (subCells.Length == 1 && subCells[0] == last)
         {
             cur.CalculateLength();
             endCells.Add(cur);

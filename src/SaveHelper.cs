@@ -24,7 +24,7 @@ public class SaveHelper
             using (var fileStream = File.Open(path, FileMode.Open))
             {
                 BinaryFormatter binaryFormatter = new BinaryFormatter();
-                result = (T)binaryFormatter.Deserialize(fileStream);
+                result = binaryFormatter.Deserialize(fileStream);
             }
         }
         else

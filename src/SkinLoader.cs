@@ -79,7 +79,7 @@ public class SkinLoader : MonoBehaviour
 		var list = GameManager.GetSkins();
 		foreach(var item in list)
 		{
-			var go = (GameObject)Instantiate(SkinPfb);
+			var go = Instantiate(SkinPfb);
 			go.transform.SetParent(Root.transform, false);
 			var skinPanel = go.GetComponent<SkinPanel>();
 			skinPanel.Init(item);

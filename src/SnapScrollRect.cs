@@ -66,7 +66,7 @@ using System.Collections.Generic;
  			// ScrollRect inertia carries fast swipes.
  			if(Mathf.Abs(__swipeFactor) < FastSwipeThreshold)
  			{
-	 			Vector2 __newPosition = (Vector2)positions[nearestElement];
+	 			Vector2 __newPosition = positions[nearestElement];
 	 			// Velocity is reset every frame, so SmoothDamp builds no momentum.
 	 			// DecelerationRate acts as smooth time and FastSwipeThreshold as maximum speed.
 	 			Vector2 __velocity = Vector2.zero;
