@@ -14,52 +14,39 @@ public static class AnimationExtensions
         if (!useTimeScale)
         {
             var _currState = animation[clipName];
+            bool isPlaying = true;
+            float _progressTime = 0.0f;
+            float _timeAtLastFrame = 0.0f;
+            float _timeAtCurrentFrame = 0.0f;
+            float deltaTime = 0.0f;
+            animation.Play(clipName);
+            _timeAtLastFrame = Time.realtimeSinceStartup;
+
+            while (isPlaying)
             {
-                bool isPlaying = true;
+                _timeAtCurrentFrame = Time.realtimeSinceStartup;
+                deltaTime = _timeAtCurrentFrame - _timeAtLastFrame;
+                _timeAtLastFrame = _timeAtCurrentFrame;
+
+                _progressTime += deltaTime;
+                // Time is set by hand and applied with Sample, independent
+                // of Time.timeScale.
+                _currState.normalizedTime = _progressTime / _currState.length;
+                animation.Sample();
+
+                // A non-looping clip ends once elapsed time reaches its
+                // length. Any overshoot is dropped.
+                if (_progressTime >= _currState.length)
                 {
-                    float _startTime = 0.0f;
+                    if (_currState.wrapMode != WrapMode.Loop)
                     {
-                        float _progressTime = 0.0f;
-                        {
-                            float _timeAtLastFrame = 0.0f;
-                            {
-                                float _timeAtCurrentFrame = 0.0f;
-                                {
-                                    float deltaTime = 0.0f;
-                                    animation.Play(clipName);
-                                    _timeAtLastFrame = Time.realtimeSinceStartup;
-
-                                    while (isPlaying)
-                                    {
-                                        _timeAtCurrentFrame = Time.realtimeSinceStartup;
-                                        deltaTime = _timeAtCurrentFrame - _timeAtLastFrame;
-                                        _timeAtLastFrame = _timeAtCurrentFrame;
-
-                                        _progressTime += deltaTime;
-                                        // Time is set by hand and applied with Sample, independent
-                                        // of Time.timeScale.
-                                        _currState.normalizedTime = _progressTime / _currState.length;
-                                        animation.Sample();
-
-                                        // A non-looping clip ends once elapsed time reaches its
-                                        // length. Any overshoot is dropped.
-                                        if (_progressTime >= _currState.length)
-                                        {
-                                            if (_currState.wrapMode != WrapMode.Loop)
-                                            {
-                                                isPlaying = false;
-                                            }
-                                            else
-                                                _progressTime = 0.0f;
-                                        }
-
-                                        yield return new WaitForEndOfFrame();
-                                    }
-                                }
-                            }
-                        }
+                        isPlaying = false;
                     }
+                    else
+                        _progressTime = 0.0f;
                 }
+
+                yield return new WaitForEndOfFrame();
             }
             // One more frame passes before onComplete runs.
             yield return null;

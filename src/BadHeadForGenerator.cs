@@ -30,9 +30,8 @@ public class BadHeadForGenerator : MonoBehaviour {
         // anything under minDistance falls back to max. For example, ground at 11 gives max 10,
         // and 12 mirrors to 8.
         float val = ExtendedRandom.NextGaussian(max, sigma);
-        float temp = val > max ? max * 2 - val : val;
-        temp = temp < minDistance ? max : temp;
-        float newDistance = temp;
+        float newDistance = val > max ? max * 2 - val : val;
+        newDistance = newDistance < minDistance ? max : newDistance;
         RaycastHit2D playerHit = Physics2D.Raycast(transform.position, dir, newDistance, mask);
         GetComponent<BadHeadController>().point = newDistance * dir;
         if (playerHit && playerHit.transform.tag == "Player")

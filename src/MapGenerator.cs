@@ -200,9 +200,7 @@ public class MapGenerator : MonoBehaviour
 
     public void RemoveWall(Cell first, Cell second)
     {
-        Cell wall;
-
-        wall = cells[(first.X + second.X) / 2, (first.Y + second.Y) / 2];
+        Cell wall = cells[(first.X + second.X) / 2, (first.Y + second.Y) / 2];
         wall.Type = None;
     }
 
@@ -257,13 +255,9 @@ public class MapGenerator : MonoBehaviour
 
     public Vector2 ConvertToTilemapPosition(Cell cell)
     {
-        int x;
+        int x = cell.X % 2 * wallXSize + wallXSize * (cell.X / 2) + noneXSize * (cell.X / 2);
 
-        x = cell.X % 2 * wallXSize + wallXSize * (cell.X / 2) + noneXSize * (cell.X / 2);
-
-        int y;
-
-        y = cell.Y % 2 * wallYSize + wallYSize * (cell.Y / 2) + noneYSize * (cell.Y / 2);
+        int y = cell.Y % 2 * wallYSize + wallYSize * (cell.Y / 2) + noneYSize * (cell.Y / 2);
 
         return new Vector2(x, y);
     }
