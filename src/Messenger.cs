@@ -88,9 +88,9 @@ public class Messenger
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public class Handler : Attribute
     {
-        public Handler(string eventNameName, bool playThenDisabled = false)
+        public Handler(string eventName, bool playThenDisabled = false)
         {
-            EventName = eventNameName;
+            EventName = eventName;
             PlayThenDisabled = playThenDisabled;
         }
 

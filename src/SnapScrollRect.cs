@@ -53,29 +53,29 @@ using System.Collections.Generic;
 
  		if(lerp)
  		{
- 			float __swipeFactor;
+ 			float swipeFactor;
  			if(Horizontal)
  			{
- 				__swipeFactor = scrollRect.velocity.x;
+ 				swipeFactor = scrollRect.velocity.x;
  			}
  			else
  			{
- 				__swipeFactor = scrollRect.velocity.y;
+ 				swipeFactor = scrollRect.velocity.y;
  			}
  			// Snapping waits until the released scroll slows below FastSwipeThreshold, so
  			// ScrollRect inertia carries fast swipes.
- 			if(Mathf.Abs(__swipeFactor) < FastSwipeThreshold)
+ 			if(Mathf.Abs(swipeFactor) < FastSwipeThreshold)
  			{
-	 			Vector2 __newPosition = positions[nearestElement];
+	 			Vector2 newPosition = positions[nearestElement];
 	 			// Velocity is reset every frame, so SmoothDamp builds no momentum.
 	 			// DecelerationRate acts as smooth time and FastSwipeThreshold as maximum speed.
-	 			Vector2 __velocity = Vector2.zero;
-	            container.anchoredPosition = Vector2.SmoothDamp(container.anchoredPosition, __newPosition, ref __velocity, DecelerationRate, FastSwipeThreshold, Time.deltaTime);
+	 			Vector2 velocity = Vector2.zero;
+	            container.anchoredPosition = Vector2.SmoothDamp(container.anchoredPosition, newPosition, ref velocity, DecelerationRate, FastSwipeThreshold, Time.deltaTime);
 	            // Within 0.5 units the content is placed exactly and inertia is cleared, which
 	            // ends the snap.
-	            if (Vector2.SqrMagnitude(container.anchoredPosition - __newPosition) < 0.25f) 
+	            if (Vector2.SqrMagnitude(container.anchoredPosition - newPosition) < 0.25f) 
 	            { 
-	                container.anchoredPosition = __newPosition; 
+	                container.anchoredPosition = newPosition; 
 	                scrollRect.velocity = Vector2.zero; 
 	                lerp = false; 
 	            } 
@@ -85,18 +85,18 @@ using System.Collections.Generic;
 
  	public int GetNearestElement()
  	{
- 		Vector2 __curPosition = container.anchoredPosition;
- 		float __minDistance = float.MaxValue;
- 		int __nearestElement = 0;
+ 		Vector2 curPosition = container.anchoredPosition;
+ 		float minDistance = float.MaxValue;
+ 		int nearest = 0;
  		// Ties keep the lower index. With no children it returns 0.
- 		for(int __i = 0; __i < elementsCount; __i++){ float __distance = Vector2.SqrMagnitude(__curPosition - positions[__i]);
-	        if (__distance < __minDistance) 
+ 		for(int i = 0; i < elementsCount; i++){ float distance = Vector2.SqrMagnitude(curPosition - positions[i]);
+	        if (distance < minDistance) 
 	        { 
-	            __minDistance = __distance; 
-	            __nearestElement = __i; 
+	            minDistance = distance; 
+	            nearest = i; 
 	        } 
 	    }
-	    return __nearestElement;
+	    return nearest;
  	}
 
  	public void SetElement(int index)
